@@ -34,4 +34,12 @@ public static class PublisherAndLanguageExternsions
 			Publisher.Dordero
 		};
 	}
+
+	/// <summary>
+	/// The localization's name for the language; AutoDetect names none, so the localization picks.
+	/// </summary>
+	public static string AsLanguageName(this GameLanguage language)
+	{
+		return language == GameLanguage.AutoDetect ? "" : language.ToString();
+	}
 }

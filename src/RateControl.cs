@@ -42,15 +42,21 @@ public class RateControl : MonoBehaviour
         get
         {
             var c = -1f;
-            // Reads only the first character after "iPhone OS ". For example, "iPhone OS 9.3"
-            // gives 9. A non-digit gives 0, because TryParse overwrites the -1.
-            float.TryParse(SystemInfo.operatingSystem.Replace("iPhone OS ", "").Substring(0, 1), out c);
+            // Reads the major number after "iPhone OS ". For example, "iPhone OS 13.2" gives 13.
+            // A non-number gives 0, because TryParse overwrites the -1.
+            float.TryParse(SystemInfo.operatingSystem.Replace("iPhone OS ", "").Split('.')[0], out c);
             return c;
         }
     }
 
     private void Awake()
     {
+        instance = this;
+        EventCount = PlayerPrefs.GetInt("EventCount");
+        StartCount = PlayerPrefs.GetInt("StartCount");
+        DontAsk = PlayerPrefs.GetInt("DontAsk") == 1;
+        ShowCount = PlayerPrefs.GetInt("ShowCount");
+        LastVersionRated = PlayerPrefs.GetString("LastVersionRated");
     }
 
     private IEnumerator CheckRateScreen()
@@ -80,6 +86,7 @@ public class RateControl : MonoBehaviour
 
     private void Start()
     {
+        StartCoroutine(CheckRateScreen());
     }
 
     private void Update()

@@ -1,0 +1,6 @@
+public enum ArrowDirection {
+    Right,
+    Down,
+    Left,
+    Up
+}

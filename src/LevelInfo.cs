@@ -1,0 +1,4 @@
+public class LevelInfo {
+    public int Level;
+    public bool Completed;
+}
