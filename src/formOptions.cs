@@ -17,6 +17,11 @@ public class formOptions : MonoBehaviour {
         UpdateFlagSprite();
     }
 
+    void OnDisable() {
+        // The language chosen here is kept in the game save.
+        Main.main.Save();
+    }
+
     public void UpdateFlagSprite() {
         Flag.sprite = Main.main.GameSpriteAtlas.GetSprite("flag_" + LocalizationManager.CurrentLanguage);
     }

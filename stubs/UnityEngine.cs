@@ -111,6 +111,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
@@ -294,7 +295,10 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
     }
 
-    public class ScriptableObject : Object { }
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
+    }
 
     public struct Vector2
     {
@@ -405,7 +409,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine("[Log] " + message); }
         public static void LogError(object message) { Console.WriteLine("[Error] " + message); }
-        public static void LogException(Exception e) { Console.WriteLine("[Exception] " + e.GetType().Name + ": " + e.Message); }
+        public static void LogException(Exception e) { Console.WriteLine("[Exception] " + e.GetType().Name + ": " + e.Message + " at " + e.StackTrace?.Split('\n')[0].Trim()); }
     }
 
     /// <summary>Prefabs the host registered under their Resources path.</summary>
