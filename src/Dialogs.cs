@@ -15,11 +15,15 @@ public static class Dialogs {
         }
     }
 
+    /// <summary>
+    /// Once the dialog is up, its scripts get ShowCompleted.
+    /// </summary>
     public static void ShowDialog(GameObject dialog) {
         if (!Visible.Contains(dialog)) {
             Visible.Add(dialog);
         }
         dialog.SetActive(true);
+        dialog.SendMessage("ShowCompleted", SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>
