@@ -20,8 +20,9 @@ public class Credits : MonoBehaviour {
 
 
         // The scroll starts after 0.5 s, so the completion call waits CreditsTime plus that delay.
+        // It is linked to this object, so a click that skips the credits also cancels it.
         Scroll.DOAnchorPos(new Vector2(0, MaxY), CreditsTime).SetDelay(0.5f).SetEase(Ease.Linear);
-        DOVirtual.DelayedCall(CreditsTime + 0.5f, Completed);
+        DOVirtual.DelayedCall(CreditsTime + 0.5f, Completed).SetLink(gameObject);
         Main.main.FadeOutBlack();
     }
 

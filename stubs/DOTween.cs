@@ -130,6 +130,8 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetRelative<T>(this T t) where T : Tween { t.relative = true; return t; }
         public static T SetSpeedBased<T>(this T t) where T : Tween { t.speedBased = true; return t; }
+        /// <summary>The tween dies with the object.</summary>
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { t.target = gameObject; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 

@@ -74,7 +74,6 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = "trigger"; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return state; }
         public void Play(int stateNameHash, int layer, float normalizedTime) { state = new AnimatorStateInfo { fullPathHash = stateNameHash, normalizedTime = normalizedTime }; }
         public override string Describe() { return parameters.Count == 0 ? null : "animator " + string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value)); }

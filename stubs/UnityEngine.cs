@@ -36,12 +36,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o) { ((o as Component)?.gameObject ?? (GameObject)o).dontDestroy = true; }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type t)
-        {
-            return SceneManager.roots.ToList().SelectMany(r => r.GetComponentsInChildren<Component>()).FirstOrDefault(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled));
-        }
-
         public static Object Instantiate(Object original, Transform parent)
         {
             var map = new Dictionary<Object, Object>();
@@ -165,7 +159,6 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public class Coroutine
@@ -353,7 +346,6 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0; }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 

@@ -207,7 +207,7 @@ public class AquariumTests
         Game.Do("call AquariumUI.Book");
         var two = Game.Find("Level2").GetComponent<LevelButton>();
         Assert.Equal("2", two.label.text);
-        Assert.True(two.Animator.GetBool("Completed") && !two.Locked);
+        Assert.True((bool)two.Animator.parameters["Completed"] && !two.Locked);
         Assert.Equal("book_level.selected", Game.Find("Level3").GetComponent<LevelButton>().Image.sprite.name);
         Assert.Equal("book_level", two.Image.sprite.name);
         Assert.True(Game.Find("Level4").GetComponent<LevelButton>().Locked);

@@ -24,6 +24,8 @@ public class EffectsTests
         Game.Do("click", "wait 0.1");
         Assert.Equal("editor", Game.Scene);
         Assert.Equal("", LoadingScreen.NeedBackTo);
+        Game.Do("wait 21");
+        Assert.Equal("editor", Game.Scene);
     }
 
     [Fact]
