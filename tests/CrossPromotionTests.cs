@@ -21,6 +21,8 @@ public class CrossPromotionTests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             process = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + folder) { RedirectStandardError = true, RedirectStandardOutput = true });
+            process.BeginErrorReadLine();
+            process.BeginOutputReadLine();
             Scenes.CrossUrl = "http://127.0.0.1:" + port + "/crosspromotion/";
             for (var i = 0; i < 100; i++)
             {
