@@ -94,9 +94,9 @@ public static class Host
         return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
     }
 
-    static GameObject FindObject(string name)
+    public static GameObject FindObject(string name, bool includeInactive = false)
     {
-        return SceneManager.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+        return SceneManager.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>(includeInactive)).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
     }
 
     static object Convert(string s, Type t)

@@ -201,7 +201,7 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Behaviour> liveBehaviours = new List<Behaviour>();
         /// <summary>True while a scene is being built: no lifecycle message is sent until it ends.</summary>
-        public static bool Loading;
+        internal static bool Loading;
 
         internal static void Refresh(GameObject go)
         {

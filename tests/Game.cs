@@ -47,12 +47,7 @@ public static class Game
     }
 
     public static T Get<T>() where T : Component { return (T)Host.Find(typeof(T)); }
-    public static GameObject Find(string name)
-    {
-        foreach (var root in UnityEngine.SceneManagement.SceneManager.Roots())
-            foreach (var t in root.GetComponentsInChildren<Transform>(true)) if (t.name == name) return t.gameObject;
-        return null;
-    }
+    public static GameObject Find(string name) { return Host.FindObject(name, true); }
     public static bool Shown(string name) { return Find(name).activeInHierarchy; }
     public static PlayerSaveData Save { get { return Main.main.Player.SaveData; } }
     public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
