@@ -59,10 +59,10 @@ public class AquariumTests
     [Fact]
     public void PlayLoadsTheLevelAndHidesTheHubAfterTheFadeAndBackReverses()
     {
-        var ui = Enter(Game.Player(2, dialogs: "'dialog1','dialog4'"));
+        var ui = Enter(Game.Player(57, dialogs: Seen));
         Game.Do("call AquariumUI.Play");
-        Assert.Equal(2, Board.board.BoardInfo.Level);
-        Assert.Equal("background_2", Board.board.Background.sprite.name);
+        Assert.Equal(57, Board.board.BoardInfo.Level);
+        Assert.Equal("background_3", Board.board.Background.sprite.name);
         Assert.True(Game.Shown("Level") && Game.Shown("Aquarium") && Board.board.enabled);
         Game.Do("wait 0.5");
         Assert.False(Game.Shown("Aquarium"));
