@@ -113,7 +113,9 @@ public static class Scenes
         menu.btQuitGame = Add<Button>("btQuitGame", go);
         menu.btMoreGames = Add<Button>("btMoreGames", go);
         menu.formPlayers = Dialog<Dialog>("formPlayers", go);
-        menu.formCreatePlayer = Dialog<Dialog>("formCreatePlayer", go);
+        var create = Dialog<formCreatePlayer>("formCreatePlayer", go);
+        menu.formCreatePlayer = create.GetComponent<Dialog>();
+        create.inputName = Add<TMP_InputField>("inputName", create.gameObject);
         menu.formExtras = Dialog<Dialog>("formExtras", go);
     }
 

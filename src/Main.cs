@@ -31,9 +31,15 @@ public class Main : MainBase {
     public float BlockedUITickCount;
 
     /// <summary>
-    /// For the players dialog, which picks or creates the current player.
+    /// For the players dialogs, which pick or create the current player.
     /// </summary>
     public event Action OnPlayerChanged;
+
+    public void PlayerChanged() {
+        if (OnPlayerChanged != null) {
+            OnPlayerChanged();
+        }
+    }
 
     /// <summary>
     /// The current player; null while the save holds none.

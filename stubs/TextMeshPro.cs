@@ -1,5 +1,6 @@
-// Stand-in for TextMeshPro (TMPro): text components with their text, colour, visible-character count
-// and SetText's {0} formatting. Not TextMeshPro's code: written from the game's calls.
+// Stand-in for TextMeshPro (TMPro): text components and the input field with their text, colour,
+// visible-character count and SetText's {0} formatting. Not TextMeshPro's code: written from the
+// game's calls.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine.UI;
@@ -28,4 +29,10 @@ namespace TMPro
     public class TextMeshProUGUI : TMP_Text { }
 
     public class TextMeshPro : TMP_Text { }
+
+    public class TMP_InputField : UnityEngine.MonoBehaviour
+    {
+        public string text = "";
+        public override string Describe() { return "input \"" + text + "\""; }
+    }
 }

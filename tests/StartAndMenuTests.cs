@@ -32,6 +32,23 @@ public class StartAndMenuTests
     }
 
     [Fact]
+    public void CreatePlayerRefusesBlankNameThenCreatesLabelsAndSavesIt()
+    {
+        Game.Start();
+        var form = Game.Get<formCreatePlayer>();
+        form.inputName.text = "   ";
+        Game.Do("call formCreatePlayer.Create");
+        Assert.True(Main.main.Player == null && Game.Shown("formCreatePlayer"));
+        form.inputName.text = " Cleo ";
+        Game.Do("call formCreatePlayer.Create");
+        Assert.False(Game.Shown("formCreatePlayer"));
+        Assert.Equal("Welcome, Cleo!", Game.Get<MainMenu>().labelPlayer.text);
+        Game.Restart();
+        Assert.Equal("Cleo", Main.main.Player.Name);
+        Assert.False(Game.Shown("formCreatePlayer"));
+    }
+
+    [Fact]
     public void MenuShowsPlayerAndButtonsBySettings()
     {
         Game.Start(Game.Player(3));
