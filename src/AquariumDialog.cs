@@ -89,9 +89,11 @@ public class AquariumDialog : MonoBehaviour
 				// A translation may hold {0}, which takes the player name.
 				labelDialogText.text = string.Format(LocalizationManager.GetTranslation(DialogsList[0]), Main.main.Player.Name);
 				CurrentDialogVoiceOver = DialogsList[0];
+				var voiceOver = CurrentDialogVoiceOver;
 				labelDialogText.maxVisibleCharacters = 0;
 				
-				GameUtils.DelayedEvent(Main.main, 0.6f, () => MasterAudio.PlaySound("gamedialog", 1f, null, 0f, CurrentDialogVoiceOver, null, false, false));
+				// Run on this dialog, so a close before the delay also drops its line.
+				GameUtils.DelayedEvent(this, 0.6f, () => MasterAudio.PlaySound("gamedialog", 1f, null, 0f, voiceOver, null, false, false));
 				
 				DialogsList.RemoveAt(0);
 				ShowintText = true;

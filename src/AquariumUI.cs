@@ -362,18 +362,18 @@ public class AquariumUI : MonoBehaviour
 			"game_end2"
 			});
 		}
-		// Past level 100 the free-play hint is gated by NeedShowEnd. The flag is cleared even if
-		// CheckDialog declines to show the hint. CurrentLevel wraps back to 1.
+		// Past level 100 the free-play hint is gated by NeedShowEnd. The flag is cleared once the
+		// hint shows, so a hint that CheckDialog declines is tried again. CurrentLevel wraps back to 1.
 		if (Main.main.Player.SaveData.UnlockedLevel > 100)
 		{
 			if (Main.main.Player.SaveData.NeedShowEnd)
 			{
-				Main.main.Player.SaveData.NeedShowEnd = false;
 				CheckDialog("help_freeplay", new string[1]
 				{
 				"help_freeplay"
 				}, delegate
 				{
+					Main.main.Player.SaveData.NeedShowEnd = false;
 					ArrowHelp.Show(GameUtils.Translate(btBook.transform.position, 0, -150, 0), ArrowDirection.Up);
 				}, delegate
 				{

@@ -26,7 +26,7 @@ public class SortingOrderOverY : MonoBehaviour
 
 	private void Update()
 	{
-		this.SortingOrder = (float)MaxSortingOrder - Mathf.InverseLerp(this.MinY, this.MaxY, base.transform.localPosition.y) * 100f;
+		this.SortingOrder = (float)MaxSortingOrder - Mathf.InverseLerp(this.MinY, this.MaxY, base.transform.localPosition.y) * (MaxSortingOrder - MinSortingOrder);
 		this.SpriteRenderer.sortingOrder = (int)this.SortingOrder;
 	}
 }

@@ -52,7 +52,7 @@ public class crosspromotion : MonoBehaviour
         if (Closing)
             CrossGroup.alpha -= Time.deltaTime * 2;
 
-        if (CrossGroup.alpha < 0)
+        if (CrossGroup.alpha <= 0)
             CrossGroup.gameObject.SetActive(false);
     }
 
@@ -92,7 +92,7 @@ public class crosspromotion : MonoBehaviour
         Directory.CreateDirectory(Path.Combine(Application.persistentDataPath,
             Path.Combine("crosspromotion/iconsbanners", "")));
 
-        var www = UnityWebRequest.Get(UpdateUrl + "games.txt");
+        using var www = UnityWebRequest.Get(UpdateUrl + "games.txt");
 
         yield return www.SendWebRequest();
 

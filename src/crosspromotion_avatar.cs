@@ -69,7 +69,7 @@ public class crosspromotion_avatar : MonoBehaviour
 
         Debug.Log("Loading Icon from - " + url);
 
-        var localFile = UnityWebRequestTexture.GetTexture(url);
+        using var localFile = UnityWebRequestTexture.GetTexture(url);
 
         yield return localFile.SendWebRequest();
 
@@ -113,16 +113,17 @@ public class crosspromotion_avatar : MonoBehaviour
         }
 
         // Kept at zero scale until the banner load has been attempted, then scaled up by the tween
-        // below.
+        // below, or at once when the request fails.
         transform.localScale = Vector3.zero;
 
-        var localFile = UnityWebRequestTexture.GetTexture(finalPath);
+        using var localFile = UnityWebRequestTexture.GetTexture(finalPath);
 
         yield return localFile.SendWebRequest();
 
         if (localFile.isNetworkError || localFile.isHttpError)
         {
             Debug.Log(localFile.error);
+            transform.localScale = Vector3.one;
             yield break;
         }
 

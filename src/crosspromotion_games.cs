@@ -85,7 +85,7 @@ public class crosspromotion_games : MonoBehaviour
         string jStr;
         if (gamesList.Contains("://") || gamesList.Contains("jar:"))
         {
-            var www = UnityWebRequest.Get(gamesList);
+            using var www = UnityWebRequest.Get(gamesList);
             yield return www.SendWebRequest();
             jStr = www.downloadHandler.text;
         }
@@ -160,6 +160,7 @@ public class crosspromotion_games : MonoBehaviour
             CurrentAvatar = Avatars[CurrentAvatarPos];
             Banner.sprite = CurrentAvatar.BannerSprite;
         }
+        if (CurrentAvatar == null) return;
 
         // The tile for this very product shows Play Now instead of a store button.
         btPlayFree.gameObject.SetActive(!SameName() && CurrentAvatar.Game.IsFree());

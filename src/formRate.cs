@@ -23,8 +23,9 @@ public class formRate : MonoBehaviour
 
     public void OnDisable()
     {
-        // Stops the endless pulse; otherwise each showing would stack another relative tween on
-        // top of the current scale.
+        // Stops the endless pulse back at its starting scale; otherwise each showing would stack
+        // another relative tween on top of the current scale.
+        btRateNow.transform.DORewind();
         btRateNow.transform.DOKill(true);
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the DOTween plug-in (DG.Tweening): tweens that run on the host's frame loop with the
-// eases, loops, delays, relative and speed-based modes, callbacks and kills the game uses. Not
+// eases, loops, delays, relative and speed-based modes, callbacks, rewinds and kills the game uses. Not
 // DOTween's code: written from the game's calls.
 using System;
 using System.Collections.Generic;
@@ -103,6 +103,13 @@ namespace DG.Tweening
             return found.Count;
         }
 
+        internal static int Rewind(object target)
+        {
+            var found = tweens.Where(t => t.target == target && !t.killed && t.started).ToList();
+            foreach (var t in found) t.set?.Invoke(t.from);
+            return found.Count;
+        }
+
         internal static void Tick(float dt)
         {
             foreach (var t in tweens.ToList()) if (!t.killed) t.Update(dt);
@@ -159,5 +166,6 @@ namespace DG.Tweening
             return DOTween.Add(text, () => new Vector3(text.maxVisibleCharacters, 0), v => text.maxVisibleCharacters = (int)Math.Round(v.x), new Vector3(endValue, 0), duration);
         }
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static int DORewind(this Component target) { return DOTween.Rewind(target); }
     }
 }

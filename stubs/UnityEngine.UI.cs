@@ -46,7 +46,8 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1;
+        float a = 1;
+        public float alpha { get { return a; } set { a = Mathf.Clamp01(value); } }
         public override string Describe() { return string.Format("alpha={0:0.##}", alpha); }
     }
 

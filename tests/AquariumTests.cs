@@ -46,10 +46,10 @@ public class AquariumTests
     {
         var all = string.Join(",", new[] { "goldfish", "clownfish", "seahorse", "pufferfish", "redhind", "octopus", "seaweed", "creepyhand", "blackcat", "cauldron", "witchstatue" }.Select(n => "'" + n + "'"));
         var seen = Seen + ",'dialog8','dialog9','dialog10','dialog11','dialog12','dialog13','dialog14','dialog15','dialog16'";
-        Assert.Equal("game_end1", Enter(Game.Player(5, bought: all, dialogs: seen)).AquariumDialog.Tag);
-
-        var save = Game.Player(101, dialogs: seen).Replace("\"Coins\"", "\"NeedShowEnd\":true,\"Coins\"");
+        var save = Game.Player(101, bought: all, dialogs: seen).Replace("\"Coins\"", "\"NeedShowEnd\":true,\"Coins\"");
         var ui = Enter(save);
+        Assert.Equal("game_end1", ui.AquariumDialog.Tag);
+        Tap(4);
         Assert.Equal("help_freeplay", ui.AquariumDialog.Tag);
         Assert.False(Game.Save.NeedShowEnd);
         Assert.Equal(1, Game.Save.CurrentLevel);
