@@ -17,7 +17,7 @@ public class AquariumItem : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)base.GetComponent<Animator>())
+		if (base.GetComponent<Animator>())
 		{
 			// Starts at a random point in the clip so that identical items do not move in step.
 			GameUtils.SetTimeForCurrentClip(base.GetComponent<Animator>(), UnityEngine.Random.value, 0);

@@ -18,7 +18,7 @@ public class SortingOrderOverY : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)base.gameObject.GetComponent<SpriteRenderer>())
+		if (base.gameObject.GetComponent<SpriteRenderer>())
 		{
 			this.SpriteRenderer = base.gameObject.GetComponent<SpriteRenderer>();
 		}
@@ -26,7 +26,7 @@ public class SortingOrderOverY : MonoBehaviour
 
 	private void Update()
 	{
-		this.SortingOrder = (float)MaxSortingOrder - Mathf.InverseLerp(this.MinY, this.MaxY, base.transform.localPosition.y) * (MaxSortingOrder - MinSortingOrder);
+		this.SortingOrder = MaxSortingOrder - Mathf.InverseLerp(this.MinY, this.MaxY, base.transform.localPosition.y) * (MaxSortingOrder - MinSortingOrder);
 		this.SpriteRenderer.sortingOrder = (int)this.SortingOrder;
 	}
 }

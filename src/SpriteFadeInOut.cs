@@ -30,7 +30,7 @@ public class SpriteFadeInOut : MonoBehaviour
 	public Color Color {
 		get
 		{
-			if (!(bool)this._spriteNative)
+			if (!this._spriteNative)
 			{
 				return this._image.color;
 			}
@@ -44,7 +44,7 @@ public class SpriteFadeInOut : MonoBehaviour
 		// invisible until FadeIn. The else branch needs an Image when there is no SpriteRenderer.
 		this._spriteNative = base.gameObject.GetComponent<SpriteRenderer>();
 		this._image = base.gameObject.GetComponent<Image>();
-		if ((bool)this._spriteNative)
+		if (this._spriteNative)
 		{
 			this.MaxAlpha = this._spriteNative.color.a;
 			this._spriteNative.color = new Color(this._spriteNative.color.r, this._spriteNative.color.g, this._spriteNative.color.b, 0f);
@@ -70,7 +70,7 @@ public class SpriteFadeInOut : MonoBehaviour
 	{
 		if (this.status != 0)
 		{
-			if ((bool)Main.main)
+			if (Main.main)
 			{
 				// The UI is held blocked on every frame a fade runs, and the block is released
 				// when the fade ends.
@@ -85,18 +85,18 @@ public class SpriteFadeInOut : MonoBehaviour
 			}
 			if (this.status == 1)
 			{
-				if ((bool)this._spriteNative)
+				if (this._spriteNative)
 				{
 					this._spriteNative.color = new Color(this._spriteNative.color.r, this._spriteNative.color.g, this._spriteNative.color.b, Mathf.Lerp(0f, this.MaxAlpha, this.FadeTickCount / this.FadeTime));
 				}
-				if ((bool)this._image)
+				if (this._image)
 				{
 					this._image.color = new Color(this._image.color.r, this._image.color.g, this._image.color.b, Mathf.Lerp(0f, this.MaxAlpha, this.FadeTickCount / this.FadeTime));
 				}
 				if (this.FadeTickCount >= this.FadeTime)
 				{
 					this.status = 0;
-					if ((bool)Main.main)
+					if (Main.main)
 					{
 						Main.main.BlockedUITickCount = 0f;
 					}
@@ -110,18 +110,18 @@ public class SpriteFadeInOut : MonoBehaviour
 			}
 			if (this.status == 2)
 			{
-				if ((bool)this._spriteNative)
+				if (this._spriteNative)
 				{
 					this._spriteNative.color = new Color(this._spriteNative.color.r, this._spriteNative.color.g, this._spriteNative.color.b, Mathf.Lerp(this.MaxAlpha, 0f, this.FadeTickCount / this.FadeTime));
 				}
-				if ((bool)this._image)
+				if (this._image)
 				{
 					this._image.color = new Color(this._image.color.r, this._image.color.g, this._image.color.b, Mathf.Lerp(this.MaxAlpha, 0f, this.FadeTickCount / this.FadeTime));
 				}
 				if (this.FadeTickCount >= this.FadeTime)
 				{
 					this.status = 0;
-					if ((bool)Main.main)
+					if (Main.main)
 					{
 						Main.main.BlockedUITickCount = 0f;
 					}
@@ -142,11 +142,11 @@ public class SpriteFadeInOut : MonoBehaviour
 	{
 		// The object is activated first so that Update drives the fade.
 		base.gameObject.SetActive(true);
-		if ((bool)this._spriteNative)
+		if (this._spriteNative)
 		{
 			this._spriteNative.color = new Color(this._spriteNative.color.r, this._spriteNative.color.g, this._spriteNative.color.b, 0f);
 		}
-		if ((bool)this._image)
+		if (this._image)
 		{
 			this._image.color = new Color(this._image.color.r, this._image.color.g, this._image.color.b, 0f);
 		}
@@ -157,11 +157,11 @@ public class SpriteFadeInOut : MonoBehaviour
 	public void FadeOut()
 	{
 		base.gameObject.SetActive(true);
-		if ((bool)this._spriteNative)
+		if (this._spriteNative)
 		{
 			this._spriteNative.color = new Color(this._spriteNative.color.r, this._spriteNative.color.g, this._spriteNative.color.b, MaxAlpha);
 		}
-		if ((bool)this._image)
+		if (this._image)
 		{
 			this._image.color = new Color(this._image.color.r, this._image.color.g, this._image.color.b, MaxAlpha);
 		}

@@ -86,7 +86,7 @@ public class crosspromotion_avatar : MonoBehaviour
             yield break;
         }
 
-        var sprite = Sprite.Create((Texture2D)texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+        var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
         sprite.name = Game.AvatarImageName;
         GameImage.sprite = sprite;
     }
@@ -134,7 +134,7 @@ public class crosspromotion_avatar : MonoBehaviour
             try
             {
 
-                var sprite = Sprite.Create((Texture2D)texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+                var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                 sprite.name = Game.AvatarImageName;
                 BannerSprite = sprite;
             }
