@@ -41,8 +41,7 @@ public class AquariumItem : MonoBehaviour
 		// The purchase is saved at once, and the sprites then fade in from clear over 2 s.
 		Main.main.Player.SaveData.BoughtAquariumItems.Add(this.StoreItem.name);
 		Main.main.Save();
-		SpriteRenderer[] componentsInChildren = base.GetComponentsInChildren<SpriteRenderer>();
-		foreach (SpriteRenderer spriteRenderer in componentsInChildren)
+		foreach (SpriteRenderer spriteRenderer in base.GetComponentsInChildren<SpriteRenderer>())
 		{
 			spriteRenderer.color = new Color(1f, 1f, 1f, 0f);
 			spriteRenderer.DOFade(1f, 2f);
