@@ -93,11 +93,11 @@ public class frameShop : MonoBehaviour {
     public void Left() {
         // Relative move, so each click scrolls the content one 570-unit page; no bound stops it
         // past the ends.
-        DG.Tweening.ShortcutExtensions.DOLocalMoveX(ActiveTab.ContentToScroll.transform, 570, 0.1f).SetRelative();
+        ActiveTab.ContentToScroll.transform.DOLocalMoveX(570, 0.1f).SetRelative();
     }
 
     public void Right() {
-        DG.Tweening.ShortcutExtensions.DOLocalMoveX(ActiveTab.ContentToScroll.transform, -570, 0.1f).SetRelative();
+        ActiveTab.ContentToScroll.transform.DOLocalMoveX(-570, 0.1f).SetRelative();
     }
 
     public void CloseInfo() {
