@@ -166,12 +166,12 @@ public class frameShop : MonoBehaviour {
     public void Buy() {
         AquariumUI.instance.ArrowHelp.Hide();
 
-        // The price is checked here; card.Buy() performs the purchase on the matching aquarium
+        // The price is checked here; item.Buy() performs the purchase on the matching aquarium
         // item.
         if (Main.main.Player.SaveData.Coins >= ActiveStoreItem.Price) {
             MasterAudio.PlaySound("cash-register");
-            var card = AquariumUI.instance.AquariumItems.Find(ai => ai.StoreItem == ActiveStoreItem);
-            card.Buy();
+            var item = AquariumUI.instance.AquariumItems.Find(ai => ai.StoreItem == ActiveStoreItem);
+            item.Buy();
             Dialogs.CloseDialog(gameObject);
         } else {
             NotEnoughCoins.gameObject.SetActive(true);
